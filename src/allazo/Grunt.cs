@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace allazo
+{
+    /// <summary>
+    /// Has no behaviour yet.
+    /// </summary>
+    public class Grunt : MonoBehaviour
+    {
+
+
+        // Start is called before the first frame update
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+    }
+}

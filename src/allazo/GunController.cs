@@ -1,0 +1,83 @@
+using UnityEngine;
+
+
+namespace allazo
+{
+    public class GunController : MonoBehaviour
+    {
+        public int ammo = 20;
+
+        public int maxAmmo = 20;
+        public float rechargeTime = 2f;
+        public int rechargeAmount = 2;
+
+        [Range(0, 5)]
+        public float timeBetweenBullets = 0.5f;
+        public Transform bulletSpawn;
+        public GameObject bulletPrefab;
+        public float bulletSpeed = 5;
+
+        private PlayerController controller;
+        private bool playerArmed;
+
+        [SerializeField] private float shootTimer = 0;
+        private float rechargeTimer;
+
+        [Header("Sounds")]
+        public AudioSource SGunshot;
+        public GameObject FlareExp;
+        // Start is called before the first frame update
+        void Start()
+        {
+            shootTimer = timeBetweenBullets;
+            rechargeTimer = rechargeTime;
+            controller = GetComponent<PlayerController>();
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+            // Firing follows the animator's armed flag, not PlayerController.armed.
+            playerArmed = controller.anim.GetBool(StaticVariables.animArmed);
+
+            if (shootTimer <= 0)
+            {
+                // The timer is reset only when a shot is fired, so it stays at zero or below until
+                // the trigger is held.
+                if (Input.GetKey(KeyCode.Mouse0) && playerArmed)
+                {
+                    shootTimer = timeBetweenBullets;
+                    GameObject bullet = Instantiate(bulletPrefab, bulletSpawn.position, Quaternion.identity);
+                    GameObject sFX = Instantiate(FlareExp, bulletSpawn.position, Quaternion.identity);
+
+                    SGunshot.Play();
+                    bullet.GetComponent<Rigidbody>().velocity = bulletSpawn.forward * bulletSpeed;
+                    // Ammo is decremented with no zero check, so it can go negative.
+                    ammo--;
+                }
+            }
+            else
+            {
+                shootTimer -= Time.deltaTime;
+            }
+
+            // The fields are used crosswise: rechargeTime counts down, and rechargeTimer holds the
+            // reset value stored in Start.
+            if (rechargeTime <= 0)
+            {
+                // For example, with ammo 19, rechargeAmount 2 and maxAmmo 20, the result is capped
+                // at 20.
+                ammo = Mathf.Min(ammo + rechargeAmount, maxAmmo);
+                rechargeTime = rechargeTimer;
+            }
+            else
+            {
+                // The countdown pauses while ammo is full.
+                if (ammo < maxAmmo)
+                {
+                    rechargeTime -= Time.deltaTime;
+                }
+            }
+        }
+    }
+}

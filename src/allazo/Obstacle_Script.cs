@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace allazo
+{
+    public class Obstacle_Script : MonoBehaviour
+    {
+        private void Start()
+        {
+
+        }
+
+        private void Update()
+        {
+
+        }
+
+        /// <summary>
+        /// Each contact with a "DamageColliders" trigger deals one point of damage through Health.
+        /// </summary>
+        private void OnTriggerEnter(Collider other)
+        {
+            if (other.gameObject.tag == "DamageColliders")
+            {
+                this.gameObject.GetComponent<Health>().doDamage(1, 1);
+
+                var currentHealth = this.gameObject.GetComponent<Health>().currentHealth;
+
+            }
+        }
+
+    }
+}
