@@ -3,14 +3,10 @@ using UnityEngine;
 
 namespace allazo
 {
-    [RequireComponent(typeof(Collider2D))]
+    [RequireComponent(typeof(SphereCollider))]
     [RequireComponent(typeof(Rigidbody))]
     public class Bullet : MonoBehaviour
     {
-        /// <summary>
-        /// A Collider2D is required while OnTriggerEnter uses 3D colliders and a SphereCollider is
-        /// fetched.
-        /// </summary>
         public int damage = 5;
         public float timeToLive = 5;
         public GameObject ExplosionObj;
