@@ -197,6 +197,11 @@ public static class Scenes
         Add<Animator>(kid);
         Add<SphereCollider>(kid).radius = 0.5f;
 
+        GameObject crib = Make("Crib", new Vector3(-6, 0, -3));
+        Add<Crib>(crib);
+        // Wide enough that the mother can use the crib while the baby laid in it is out of her reach.
+        Add<SphereCollider>(crib).radius = 2;
+
         GameObject wall = Make("Wall", new Vector3(-4, 0, 12));
         wall.transform.rotation = Quaternion.Euler(0, 90, 0);
         wall.transform.localScale = new Vector3(2, 2, 2);

@@ -70,7 +70,8 @@ namespace allazo
 
         public void BreakWall(WallSegment seg)
         {
-
+            seg.brokenWall = brokenWallSegmentPrefabs[Random.Range(0, brokenWallSegmentPrefabs.Length)];
+            seg.Kill();
         }
 
     }

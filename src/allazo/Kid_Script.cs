@@ -327,15 +327,14 @@ namespace allazo
 
             yield return new WaitForSeconds(IdleWaitTime);
 
-            // If the baby is carried when the wait ends, IdleActive stays true and no new timer
-            // starts until it is cleared.
+            // If the baby is carried when the wait ends, it keeps its state; IdleActive is cleared
+            // either way, so the drop (state 5) starts a new timer.
             if (HungerMeter <= 30)
             {
                 print("2 check");
                 if (!Carried)
                 {
                     KState = 2;
-                    IdleActive = false;
                 }
             }
             else if (HungerMeter <= 60)
@@ -344,7 +343,6 @@ namespace allazo
                 if (!Carried)
                 {
                     KState = 1;
-                    IdleActive = false;
                 }
             }
             else if (HungerMeter <= 100)
@@ -353,10 +351,10 @@ namespace allazo
                 if (!Carried)
                 {
                     KState = 0;
-                    IdleActive = false;
                 }
             }
 
+            IdleActive = false;
             print("Idle End");
         }
 
@@ -389,7 +387,6 @@ namespace allazo
 
         private void OnTriggerEnter(Collider other)
         {
-            // This tag contains a space; Obstacle_Script checks "DamageColliders" with no space.
             if (other.gameObject.tag == "Damage Colliders")
             {
                 Death = true;

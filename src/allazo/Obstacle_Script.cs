@@ -15,11 +15,11 @@ namespace allazo
         }
 
         /// <summary>
-        /// Each contact with a "DamageColliders" trigger deals one point of damage through Health.
+        /// Each contact with a "Damage Colliders" trigger deals one point of damage through Health.
         /// </summary>
         private void OnTriggerEnter(Collider other)
         {
-            if (other.gameObject.tag == "DamageColliders")
+            if (other.gameObject.tag == "Damage Colliders")
             {
                 this.gameObject.GetComponent<Health>().doDamage(1, 1);
 
