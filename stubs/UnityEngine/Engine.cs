@@ -215,7 +215,7 @@ namespace UnityEngine
                 return copy;
             }
             Type type = value.GetType();
-            if (value is Object || type.IsValueType || !type.IsDefined(typeof(SerializableAttribute), false) || type.Namespace.StartsWith("System")) return value;
+            if (value is Object || type.IsValueType || !type.IsDefined(typeof(SerializableAttribute), false) || type.Namespace?.StartsWith("System") == true) return value;
             object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
             map[value] = clone;
             CopyFields(clone, map);
