@@ -93,7 +93,7 @@ public static class Scenes
         Add<BoxCollider>(segment);
         Add<NavMeshObstacle>(segment);
         // The reach within which the mother can rebuild the segment once its BoxCollider is off.
-        Add<SphereCollider>(segment).radius = 2;
+        Add<SphereCollider>(segment).radius = 1.5f;
         Prefab(segment);
 
         GameObject grunt = Make("Grunt");
