@@ -40,7 +40,11 @@ public class PartTests
         var validator = ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>();
         string text = "";
         int pos = 0;
-        foreach (char c in "1234567890") Assert.Equal(c, validator.Validate(ref text, ref pos, c));
+        foreach (char c in "1234567890")
+        {
+            Assert.Equal(c, validator.Validate(ref text, ref pos, c));
+            if (c == '3') Assert.Equal(("(123) ", 6), (text, pos));
+        }
         Assert.Equal("(123) 456-7890", text);
         Assert.Equal(14, pos);
         Assert.Equal((char)0, validator.Validate(ref text, ref pos, 'a'));
