@@ -61,20 +61,18 @@ public static class Scenes
         });
     }
 
-    static GameObject Prefab(GameObject root) => Engine.MakePrefab(root);
-
     static void BuildLevel()
     {
         // Prefabs.
-        GameObject brokenWall = Prefab(Make("BrokenWall"));
+        GameObject brokenWall = Engine.MakePrefab(Make("BrokenWall"));
         GameObject explosion = Make("Explosion");
         Add<destroyMe>(explosion).deathtimer = 2;
         Add<particleColorChanger>(explosion).colorChangeList = new[]
         {
             new particleColorChanger.colorChange { Name = "Fire", colored_ParticleSystem = new[] { Add<ParticleSystem>(explosion) }, customer_Gradient = new Gradient() }
         };
-        Prefab(explosion);
-        GameObject flare = Prefab(Make("Flare"));
+        Engine.MakePrefab(explosion);
+        GameObject flare = Engine.MakePrefab(Make("Flare"));
         Add<destroyMe>(flare).deathtimer = 1;
         GameObject scrap = Pickable("Scrap", allazo.PickableItemTypes.scraps);
         GameObject fruit = Pickable("Fruit", allazo.PickableItemTypes.food);
@@ -85,7 +83,7 @@ public static class Scenes
         Add<MeshRenderer>(bullet);
         Add<TrailRenderer>(bullet);
         Add<Bullet>(bullet, b => { b.ExplosionObj = explosion; b.SBullHit = bullet.AddComponent<AudioSource>(); });
-        Prefab(bullet);
+        Engine.MakePrefab(bullet);
 
         GameObject segment = Make("WallSegment", tag: "Wall Segment");
         Add<WallSegment>(segment, s => { s.brokenWall = brokenWall; s.WallReCost = 10; });
@@ -94,7 +92,7 @@ public static class Scenes
         Add<NavMeshObstacle>(segment);
         // The reach within which the mother can rebuild the segment once its BoxCollider is off.
         Add<SphereCollider>(segment).radius = 1.5f;
-        Prefab(segment);
+        Engine.MakePrefab(segment);
 
         GameObject grunt = Make("Grunt");
         GameObject body = Make("GruntBody", tag: "Enemies", parent: grunt);
@@ -116,7 +114,7 @@ public static class Scenes
         gruntAnim.AddState("Idle", 1, new StateMachineBehaviour[0]);
         gruntAnim.AddState("Headbutt", 1, new StateMachineBehaviour[0], (0.3f, "OpenDamageColliders"), (0.6f, "CloseDamageColliders"));
         Add<GruntAnimatorController>(body).damageColliders = hitbox;
-        Prefab(grunt);
+        Engine.MakePrefab(grunt);
 
         GameObject tank = Make("Tank", tag: "Enemies");
         Add<Tank_Script>(tank, t =>
@@ -132,7 +130,7 @@ public static class Scenes
         GameObject fists = Make("Fists", tag: "Damage Colliders", parent: tank);
         Add<DamageCollider>(fists);
         Add<SphereCollider>(fists).radius = 1.5f;
-        Prefab(tank);
+        Engine.MakePrefab(tank);
 
         // The scene.
         Add<CameraManager>(Add<Camera>(Make("Main Camera", new Vector3(0, 15, -13), "MainCamera")).gameObject).offset = new Vector3(0, 15, -10);
@@ -253,6 +251,6 @@ public static class Scenes
         GameObject go = Make(name);
         Add<PickableItem>(go).type = type;
         Add<SphereCollider>(go).radius = 0.5f;
-        return Prefab(go);
+        return Engine.MakePrefab(go);
     }
 }

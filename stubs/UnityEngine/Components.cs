@@ -60,7 +60,6 @@ namespace UnityEngine
         record State(string name, float clipLength, StateMachineBehaviour[] behaviours, (float time, string method)[] events);
 
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        Dictionary<string, float> floats = new Dictionary<string, float>();
         List<State> states = new List<State>();
         State current;
         float stateTime;
@@ -68,7 +67,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
-        public void SetFloat(string name, float value) => floats[name] = value;
+        public void SetFloat(string name, float value) { }
         public T GetBehaviour<T>() where T : StateMachineBehaviour => states.SelectMany(s => s.behaviours).OfType<T>().FirstOrDefault();
 
         // Host member: a state, its behaviours and its animation events (method name at a time into the state).
@@ -102,7 +101,6 @@ namespace UnityEngine
         internal override void Copied(Dictionary<object, object> map)
         {
             bools = new Dictionary<string, bool>(bools);
-            floats = new Dictionary<string, float>(floats);
             states = states.Select(s => s with { behaviours = s.behaviours.Select(b => (StateMachineBehaviour)CopyBehaviour(b, map)).ToArray() }).ToList();
             current = states.Find(s => s.name == current?.name);
         }

@@ -35,10 +35,9 @@ namespace UnityEngine
 
         public static void Hold(params KeyCode[] keys) => Input.held = new HashSet<KeyCode>(keys);
 
-        public static T MakePrefab<T>(T root) where T : Object
+        public static GameObject MakePrefab(GameObject root)
         {
-            GameObject go = (root as GameObject) ?? ((Component)(Object)root).gameObject;
-            foreach (GameObject o in Tree(go)) { o.prefab = true; objects.Remove(o); }
+            foreach (GameObject o in Tree(root)) objects.Remove(o);
             return root;
         }
 
@@ -224,13 +223,13 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj, float at)
         {
-            GameObject go = (obj as GameObject) ?? ((Component)obj).gameObject;
+            GameObject go = (GameObject)obj;
             doomed[go] = doomed.TryGetValue(go, out float before) ? Math.Min(before, at) : at;
         }
 
         internal static void Remove(Object obj)
         {
-            GameObject go = (obj as GameObject) ?? ((Component)obj).gameObject;
+            GameObject go = (GameObject)obj;
             if (go.destroyed) return;
             foreach (GameObject o in Tree(go))
             {
@@ -264,7 +263,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
     }
 
-    public enum KeyCode { None, A, D, G, S, W, LeftShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { A, D, G, S, W, LeftShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1 }
 
     public static class Input
     {

@@ -109,9 +109,7 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180;
         public const float Infinity = float.PositiveInfinity;
         public static int Min(int a, int b) => Math.Min(a, b);
-        public static float Min(float a, float b) => Math.Min(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp01(float f) => Math.Clamp(f, 0, 1);
         public static float Cos(float f) => MathF.Cos(f);

@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject copy = Engine.Instantiate((original as GameObject) ?? ((Component)(Object)original).gameObject, out var map);
+            GameObject copy = Engine.Instantiate(original as GameObject, out var map);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return (T)map[original];
@@ -43,7 +43,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool prefab;
         public string tag = "Untagged";
         public int layer;
         public bool activeSelf { get; private set; } = true;
