@@ -41,6 +41,7 @@ namespace UnityEngine
             return root;
         }
 
+        // The player loop: one frame of 0.02 s.
         public static void Frame()
         {
             float dt = Time.deltaTime;
@@ -81,7 +82,6 @@ namespace UnityEngine
             frame++;
         }
 
-        // The player loop.
         static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.ToArray().SelectMany(c => Tree(c.gameObject)));
 
