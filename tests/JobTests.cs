@@ -211,7 +211,7 @@ public class JobTests
         kid = Get<Kid_Script>("Kid");
         kid.HungerMeter = 50;
         Unrest(kid);
-        GameObjectsTouching(kid);
+        PickUp(kid);
         Wait(kid.DangTimerInterval + 0.1f);
         Assert.True(kid && !kid.Death);
     }
@@ -232,7 +232,7 @@ public class JobTests
         Quiet("Waves");
         var kid = Get<Kid_Script>("Kid");
         Assert.True(Until(() => kid.IdleActive, 20));
-        GameObjectsTouching(kid);
+        PickUp(kid);
         Assert.True(Get<Animator>("Model").GetBool("holdBaby") && kid.Carried);
         Assert.Same(Find("Mom").transform, kid.transform.parent);
 
@@ -251,7 +251,7 @@ public class JobTests
         Assert.NotEqual(dropped, kid.transform.position);
     }
 
-    static void GameObjectsTouching(Kid_Script kid) => RightClickBeside(kid.gameObject, new Vector3(1, 0, 0));
+    static void PickUp(Kid_Script kid) => RightClickBeside(kid.gameObject, new Vector3(1, 0, 0));
 
     [Fact]
     public void Crib()
@@ -259,7 +259,7 @@ public class JobTests
         Load(2);
         Quiet("Waves");
         var kid = Get<Kid_Script>("Kid");
-        GameObjectsTouching(kid);
+        PickUp(kid);
         GameObject crib = Find("Crib");
         Engine.mouse = new Vector3(crib.transform.position.x, crib.transform.position.z, 0);
         RightClickBeside(crib, new Vector3(2.2f, 0, 0));
