@@ -100,6 +100,9 @@ public class JobTests
         Assert.Equal(before + gun.rechargeAmount, gun.ammo);
         Wait(10);
         Assert.Equal(20, gun.ammo);
+        gun.ammo = 0;
+        Run(50, KeyCode.Mouse0);
+        Assert.Equal((0, 0), (gun.ammo, Count("Bullet(Clone)")));
     }
 
     [Fact]

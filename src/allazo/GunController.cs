@@ -44,7 +44,7 @@ namespace allazo
             {
                 // The timer is reset only when a shot is fired, so it stays at zero or below until
                 // the trigger is held.
-                if (Input.GetKey(KeyCode.Mouse0) && playerArmed)
+                if (Input.GetKey(KeyCode.Mouse0) && playerArmed && ammo > 0)
                 {
                     shootTimer = timeBetweenBullets;
                     GameObject bullet = Instantiate(bulletPrefab, bulletSpawn.position, Quaternion.identity);
@@ -52,7 +52,6 @@ namespace allazo
 
                     SGunshot.Play();
                     bullet.GetComponent<Rigidbody>().velocity = bulletSpawn.forward * bulletSpeed;
-                    // Ammo is decremented with no zero check, so it can go negative.
                     ammo--;
                 }
             }
