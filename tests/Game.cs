@@ -46,11 +46,13 @@ static class Game
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
     public static int Count(string name) => Engine.objects.Count(o => o.name == name);
 
-    // Puts the mother beside the object and clicks the right mouse button once the two touch.
+    // Puts the mother beside the object and clicks the right mouse button once the two touch; the
+    // next physics step sees the click.
     public static void RightClickBeside(GameObject target, Vector3 offset)
     {
         Find("Mom").transform.position = target.transform.position + offset;
         Run(1);
         Run(1, KeyCode.Mouse1);
+        Run(1);
     }
 }

@@ -315,8 +315,7 @@ public class JobTests
         RightClickBeside(segment.gameObject, new Vector3(0, 0, -1.2f));
         Assert.False(segment.GetComponent<MeshRenderer>().enabled);
         GameManager.pickableItems.scrapCount = 12;
-        Run(1);
-        Run(1, KeyCode.Mouse1);
+        RightClickBeside(segment.gameObject, new Vector3(0, 0, -1.2f));
         Assert.True(segment.GetComponent<MeshRenderer>().enabled && segment.GetComponent<NavMeshObstacle>().enabled);
         Assert.Equal(2, GameManager.pickableItems.scrapCount);
     }

@@ -8,6 +8,9 @@ namespace allazo
         private float horizontal;
         private float vertical;
         private bool runInput;
+        // A right click is latched in Update and handed to the next physics step, which sees it once.
+        private bool interactInput;
+        public bool interactStep;
 
         private Camera viewCamera;
         PlayerController controller;
@@ -33,6 +36,8 @@ namespace allazo
         void FixedUpdate()
         {
             delta = Time.fixedDeltaTime;
+            interactStep = interactInput;
+            interactInput = false;
 
             if(controller.anim.GetBool(StaticVariables.canMove))
             {
@@ -72,6 +77,7 @@ namespace allazo
             horizontal = Input.GetAxis(StaticVariables.horizontal);
             vertical = Input.GetAxis(StaticVariables.vertical);
             runInput = Input.GetKey(KeyCode.LeftShift);
+            interactInput |= Input.GetMouseButtonDown(1);
         }
 
         void UpdateControllerMovement()
@@ -132,7 +138,7 @@ namespace allazo
             {
                 // The right mouse button picks the baby up only when the mother is not already
                 // holding it.
-                if (Input.GetMouseButtonDown(1)&&!carryingBaby)
+                if (interactStep&&!carryingBaby)
                 {
                     Animator childAnim = kid.GetComponentInChildren<Animator>();
                     childAnim.SetBool("beingCarried", true);
@@ -148,7 +154,7 @@ namespace allazo
                 if (Vector3.Dot((other.transform.position - this.transform.position).normalized, transform.forward) > 0.7)
                 {
 
-                    if (Input.GetMouseButtonDown(1))
+                    if (interactStep)
                     {
                         other.GetComponent<Interactable>().InteractionAction(transform.gameObject);
                     }

@@ -31,9 +31,7 @@ namespace allazo
                 if (gameObject.GetComponent<MeshRenderer>().enabled == false)
                 {
                     print("Rebuild available");
-                    // The mouse-down check inside OnTriggerStay relies on physics ticking during
-                    // the click frame, so clicks can be missed.
-                    if (Input.GetMouseButtonDown(1))
+                    if (other.GetComponent<Player>().interactStep)
                     {
                         print("Clicky");
                         // The rebuild costs WallReCost scrap and only happens when enough scrap is
