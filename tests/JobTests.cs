@@ -217,6 +217,11 @@ public class JobTests
         PickUp(kid);
         Wait(kid.DangTimerInterval + 0.1f);
         Assert.True(kid && !kid.Death);
+        kid.HungerMeter = 50;
+        Run(1, KeyCode.Mouse0);
+        Unrest(kid);
+        Wait(kid.DangTimerInterval + 0.1f);
+        Assert.False(kid);
     }
 
     static void Unrest(Kid_Script kid)

@@ -373,6 +373,7 @@ namespace allazo
                 print("BB DEAD");
                 Death = true;
             }
+            DangActive = false;
 
         }
 
