@@ -44,9 +44,8 @@ namespace allazo
             if (Physics.Raycast(origin, dir, out hit, dis, ignoreLayers))
             {
                 r = true;
-                Vector3 targetPosition = hit.point;
                 // On a hit the object snaps down to the surface point.
-                this.transform.position = targetPosition;
+                this.transform.position = hit.point;
             }
 
             return r;

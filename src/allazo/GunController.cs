@@ -48,7 +48,7 @@ namespace allazo
                 {
                     shootTimer = timeBetweenBullets;
                     GameObject bullet = Instantiate(bulletPrefab, bulletSpawn.position, Quaternion.identity);
-                    GameObject sFX = Instantiate(FlareExp, bulletSpawn.position, Quaternion.identity);
+                    Instantiate(FlareExp, bulletSpawn.position, Quaternion.identity);
 
                     SGunshot.Play();
                     bullet.GetComponent<Rigidbody>().velocity = bulletSpawn.forward * bulletSpeed;

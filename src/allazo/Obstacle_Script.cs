@@ -22,9 +22,6 @@ namespace allazo
             if (other.gameObject.tag == "Damage Colliders")
             {
                 this.gameObject.GetComponent<Health>().doDamage(1, 1);
-
-                var currentHealth = this.gameObject.GetComponent<Health>().currentHealth;
-
             }
         }
 

@@ -143,9 +143,8 @@ namespace allazo
             if (Physics.Raycast(origin, dir, out hit, dis, ignoreLayers))
             {
                 r = true;
-                Vector3 tp = hit.point;
                 // Snaps the player onto the hit point every frame it is grounded.
-                transform.position = tp;
+                transform.position = hit.point;
             }
 
             return r;
