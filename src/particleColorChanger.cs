@@ -7,7 +7,7 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class particleColorChanger : MonoBehaviour
 {
-    public particleColorChanger.colorChange[] colorChangeList;
+    public colorChange[] colorChangeList;
     
     // Update is called once per frame
     void Update()
