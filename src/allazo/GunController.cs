@@ -21,7 +21,7 @@ namespace allazo
         private bool playerArmed;
 
         [SerializeField] private float shootTimer = 0;
-        private float rechargeTimer;
+        private float rechargeInterval;
 
         [Header("Sounds")]
         public AudioSource SGunshot;
@@ -30,7 +30,7 @@ namespace allazo
         void Start()
         {
             shootTimer = timeBetweenBullets;
-            rechargeTimer = rechargeTime;
+            rechargeInterval = rechargeTime;
             controller = GetComponent<PlayerController>();
         }
 
@@ -60,14 +60,13 @@ namespace allazo
                 shootTimer -= Time.deltaTime;
             }
 
-            // The fields are used crosswise: rechargeTime counts down, and rechargeTimer holds the
-            // reset value stored in Start.
+            // rechargeTime counts down; rechargeInterval holds its starting value, stored in Start.
             if (rechargeTime <= 0)
             {
                 // For example, with ammo 19, rechargeAmount 2 and maxAmmo 20, the result is capped
                 // at 20.
                 ammo = Mathf.Min(ammo + rechargeAmount, maxAmmo);
-                rechargeTime = rechargeTimer;
+                rechargeTime = rechargeInterval;
             }
             else
             {
