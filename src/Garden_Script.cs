@@ -29,8 +29,8 @@ public class Garden_Script : MonoBehaviour
     IEnumerator FruitTimer()
     {
         // The upper bound is exclusive: 5 and 10 give a wait of 5 to 9 seconds.
-        int selDist = Random.Range(Strt_Intraval, End_Intraval);
-        yield return new WaitForSeconds(selDist);
+        int selWait = Random.Range(Strt_Intraval, End_Intraval);
+        yield return new WaitForSeconds(selWait);
         int selSp = Random.Range(0, SpawnPts.Length);
         print("++++++++++FRUIT+++++++++");
         Instantiate(FruitObj, SpawnPts[selSp].transform.position, Quaternion.identity);
