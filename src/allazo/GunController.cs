@@ -43,7 +43,7 @@ namespace allazo
             if (shootTimer <= 0)
             {
                 // The timer is reset only when a shot is fired, so it stays at zero or below until
-                // a shot is fired, which needs the trigger held and ammo left.
+                // the trigger is held with ammo left.
                 if (Input.GetKey(KeyCode.Mouse0) && playerArmed && ammo > 0)
                 {
                     shootTimer = timeBetweenBullets;
